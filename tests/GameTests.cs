@@ -181,21 +181,27 @@ public class GameTests
 
 	[Fact]
 	public void WinAddsTheRewardOnceSavesAndOpensTheNextLevelOnlyFromLastLevel() {
-		StaticData.LastLevel = 2;
-		Play(1);
-		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 97);
+		StaticData.LastLevel = 9;
+		Play(8);
+		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 797);
 		Application.Frame(0);
 		Application.Frame(0);
-		Assert.Equal(100, StaticData.gold);
-		Assert.Equal(2, StaticData.LastLevel);
-		Assert.Equal("YOUR BONUS: 100", Label("Bonus"));
+		Assert.Equal(800, StaticData.gold);
+		Assert.Equal(9, StaticData.LastLevel);
+		Assert.Equal("YOUR BONUS: 800", Label("Bonus"));
+		Wait(90);
+		Assert.Equal("win", Find<Image>("WinScreen").sprite.name);
 		Press("GameController", "Menu");
 		Assert.NotNull(GameObject.Find("SetLevel1"));
-		Play(2);
-		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 200);
+		Play(9);
+		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 900);
 		Application.Frame(0);
-		Assert.Equal(3, StaticData.LastLevel);
-		Assert.Equal(300, PlayerPrefs.GetInt("gold"));
+		Assert.Equal(10, StaticData.LastLevel);
+		Assert.Equal(1700, PlayerPrefs.GetInt("gold"));
+		Play(10);
+		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 1000);
+		Application.Frame(0);
+		Assert.Equal(10, StaticData.LastLevel);
 	}
 
 	[Fact]
