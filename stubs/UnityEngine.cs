@@ -33,6 +33,10 @@ namespace UnityEngine
 
 	public class Object
 	{
+		/// <summary>
+		/// Messages reach methods whether public or not.
+		/// </summary>
+		internal const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		private string _name;
 		public virtual string name { get { return _name; } set { _name = value; } }
 
@@ -119,7 +123,7 @@ namespace UnityEngine
 		/// </summary>
 		public void SendMessage(string method, object value = null) {
 			foreach (Component c in components.ToList()) {
-				MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				MethodInfo m = c.GetType().GetMethod(method, any);
 				if (m == null)
 					continue;
 				ParameterInfo[] p = m.GetParameters();
@@ -175,7 +179,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		internal void Message(string method) {
-			MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+			MethodInfo m = GetType().GetMethod(method, any, Type.EmptyTypes);
 			if (m != null)
 				m.Invoke(this, null);
 		}
@@ -184,7 +188,7 @@ namespace UnityEngine
 		/// Runs the named method to its first yield; each frame moves it on.
 		/// </summary>
 		public void StartCoroutine(string method) {
-			IEnumerator routine = (IEnumerator)GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null);
+			IEnumerator routine = (IEnumerator)GetType().GetMethod(method, any).Invoke(this, null);
 			Application.Step(this, routine);
 		}
 
