@@ -34,6 +34,14 @@ public class GameTests
 			Application.Frame(0.1f);
 	}
 
+	/// <summary>
+	/// Moves car 1 along the z axis, where the example's finishes lie, and runs a frame.
+	/// </summary>
+	static void Drive(float z) {
+		GameObject.Find("Car1").transform.position = new Vector3(0, 0, z);
+		Application.Frame(0);
+	}
+
 	static void Play(int level, int car = 1) {
 		StaticData.ActualLevel = level;
 		StaticData.ActualCarID = car;
@@ -174,8 +182,7 @@ public class GameTests
 		Assert.False(GameObject.Find("WinScreen").activeSelf);
 		Press("Car1", "OnCollisionEnter");
 		Assert.Equal("lose", Find<Image>("WinScreen").sprite.name);
-		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 900);
-		Application.Frame(0);
+		Drive(900);
 		Assert.Equal(0, StaticData.gold);
 	}
 
@@ -183,8 +190,7 @@ public class GameTests
 	public void WinAddsTheRewardOnceSavesAndOpensTheNextLevelOnlyFromLastLevel() {
 		StaticData.LastLevel = 9;
 		Play(8);
-		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 797);
-		Application.Frame(0);
+		Drive(797);
 		Application.Frame(0);
 		Assert.Equal(800, StaticData.gold);
 		Assert.Equal(9, StaticData.LastLevel);
@@ -194,13 +200,11 @@ public class GameTests
 		Press("GameController", "Menu");
 		Assert.NotNull(GameObject.Find("SetLevel1"));
 		Play(9);
-		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 900);
-		Application.Frame(0);
+		Drive(900);
 		Assert.Equal(10, StaticData.LastLevel);
 		Assert.Equal(1700, PlayerPrefs.GetInt("gold"));
 		Play(10);
-		GameObject.Find("Car1").transform.position = new Vector3(0, 0, 1000);
-		Application.Frame(0);
+		Drive(1000);
 		Assert.Equal(10, StaticData.LastLevel);
 	}
 
