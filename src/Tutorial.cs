@@ -85,8 +85,8 @@ public class Tutorial : MonoBehaviour
 		string message = parts[lvl][part];
 		int count = message.Length;
 
-		// Reveals 1, 4, 7... characters, one step per frame.
-		for (int i = 0 ; i < count ; i += 3) {
+		// Reveals 1, 4, 7... characters, one step per frame; the last step shows the whole message.
+		for (int i = 0 ; i < count + 2 ; i += 3) {
 			int len = Mathf.Clamp(i + 1, 0, message.Length);
 			label.text = message.Substring(0, len);
 			yield return null;
