@@ -67,9 +67,9 @@ public class StaticData
 		if (loaded)
 			return;
 		// Fresh cars at level 0, replaced by Load when a save exists.
-		CarsData = new CarData[5];
+		CarsData = new CarData[CarsUpgrades.Length];
 
-		for (int i = 0 ; i < 5 ; ++i) {
+		for (int i = 0 ; i < CarsData.Length ; ++i) {
 			CarsData[i] = new CarData(CarsUpgrades[i]);
 		}
 		Load();
