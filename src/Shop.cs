@@ -90,9 +90,9 @@ public class Shop : MonoBehaviour
 		gold_label.text = StaticData.gold.ToString();
 
 		// Share of upgrade levels bought: level 2 of 5 shows 40.
-		speed_label.text = ((int)(((float)data.speed_level / (float)data.upgrades.speed_values.Length) * 100)).ToString();
-		power_label.text = ((int)(((float)data.power_level / (float)data.upgrades.power_values.Length) * 100)).ToString();
-		offroad_label.text = ((int)(((float)data.offroad_level / (float)data.upgrades.offroad_values.Length) * 100)).ToString();
+		speed_label.text = ((int)(((float)data.speed_level / data.upgrades.speed_values.Length) * 100)).ToString();
+		power_label.text = ((int)(((float)data.power_level / data.upgrades.power_values.Length) * 100)).ToString();
+		offroad_label.text = ((int)(((float)data.offroad_level / data.upgrades.offroad_values.Length) * 100)).ToString();
 
 		RefreshUpgredeHUDs(data);
 	}
